@@ -1001,7 +1001,7 @@ namespace InterfazBD
                         }
 
                         scope.Complete();
-                        listaComprobaciones.Add(Resources.ActualizacionBaseDeDatosAVersion0OK);
+                        listaComprobaciones.Add(String.Format(Resources.ActualizacionBaseDeDatosAVersion0OK, GetVersionCompletaDesdeEntero(item.Key + 1)));
                         listaMensajes[item.Key] = listaComprobaciones;
                     }
                     // Lets the UI process pending messages between scripts, since the whole update

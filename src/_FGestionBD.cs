@@ -404,6 +404,7 @@ namespace InterfazBD {
 					Cursor.Current = Cursors.Default;
 					var cadenaconexion = new System.Data.SqlClient.SqlConnectionStringBuilder(_CadenaCodificacion);
 					listaServidores.Add(cadenaconexion.DataSource);
+					_CBServidor.DataSource = listaServidores;
 				}
 			}
 

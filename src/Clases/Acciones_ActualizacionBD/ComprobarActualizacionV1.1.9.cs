@@ -9,9 +9,9 @@ namespace InterfazBD.Clases.Acciones_ActualizacionBD
     public class ComprobarActualizacionV1_1_9 : ComprobarBD
     {
         /// <summary>
-        /// 0x01010900 = 16844800 reads as version 1.1.9.0.
+        /// 0x01010900 = 16845056 reads as version 1.1.9.0.
         /// </summary>
-        public override int Version => 16844800;
+        public override int Version => 16845056;
 
         public override void EjecutarCodigoPRE(BD.BDDataContext DC)
         {

@@ -1,0 +1,2 @@
+-- Actualización desde la versión 1.1.4: la base queda en la siguiente versión
+UPDATE [dbo].[PGT_VersionBD] SET [Version] = 16843777
