@@ -16,10 +16,38 @@ namespace BD
         /// </summary>
         public BDDataContext() : base(global::BD.Properties.Settings.Default.ConexionBD, mappingSource)
         {
+            EsperarTransaccion();
         }
 
         public BDDataContext(string connection) : base(connection, mappingSource)
         {
+            EsperarTransaccion();
+        }
+
+        // Transacción ambiente (TransactionScope) en la que se creó el contexto, mientras no termine
+        private System.Transactions.Transaction _Transaccion;
+        private bool _CierrePendiente;
+
+        // El SqlClient de Mono no confirma una transacción cuya conexión (sin pool) ya se cerró: si el
+        // contexto se libera dentro de su TransactionScope, la conexión se cierra al terminar la transacción.
+        private void EsperarTransaccion()
+        {
+            _Transaccion = System.Transactions.Transaction.Current;
+            if (_Transaccion != null)
+                _Transaccion.TransactionCompleted += (s, e) =>
+                {
+                    _Transaccion = null;
+                    if (_CierrePendiente)
+                        base.Dispose(true);
+                };
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _Transaccion != null)
+                _CierrePendiente = true;
+            else
+                base.Dispose(disposing);
         }
 
         public Table<PAC_Imagen> PAC_Imagens => GetTable<PAC_Imagen>();

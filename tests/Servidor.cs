@@ -48,8 +48,7 @@ namespace InterfazBD.Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name.StartsWith("MessageBox")).ToList())
                     {
                         titulos.Add(f.Text);
-                        var boton = Todos(f).OfType<Button>().FirstOrDefault(b => b.DialogResult == respuesta);
-                        if (boton != null) boton.PerformClick(); else f.Close();
+                        f.DialogResult = respuesta;
                     }
                 };
                 temporizador.Start();
@@ -57,8 +56,5 @@ namespace InterfazBD.Tests
             }
             return titulos;
         }
-
-        internal static IEnumerable<Control> Todos(Control padre) =>
-            padre.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Todos(c)));
     }
 }

@@ -16,8 +16,9 @@ namespace BD.Properties
             SettingsLoaded += (s, e) =>
             {
                 // El proveedor de configuración de Mono no lee <connectionStrings>: se toma de ahí
-                // la cadena guardada por GestionBD.EstablecerCadenaConexion, si la hay.
-                var guardada = ConfigurationManager.ConnectionStrings["BD.Properties.Settings.ConexionBD"];
+                // la cadena guardada por GestionBD.EstablecerCadenaConexion, si la hay. Se lee del
+                // fichero porque Mono no refresca ConfigurationManager.ConnectionStrings al guardar.
+                var guardada = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings["BD.Properties.Settings.ConexionBD"];
                 if (guardada != null)
                     PropertyValues["ConexionBD"].PropertyValue = guardada.ConnectionString;
             };

@@ -21,36 +21,33 @@ namespace SqlServer {
 			int puerto = 1433;
 			for (int i = 0; i < args.Length; i++) {
 				string valor = i + 1 < args.Length ? args[i + 1] : null;
-				switch (args[i]) {
-					case "--puerto": puerto = int.Parse(valor); i++; break;
-					case "--datos": Datos = Path.GetFullPath(valor); i++; break;
-					case "--usuario": Usuario = valor; i++; break;
-					case "--password": Password = valor; i++; break;
-					case "--log": Log = true; break;
-					default: Console.Error.WriteLine("Argumento desconocido: " + args[i]); Environment.Exit(2); break;
-				}
+				if (args[i] == "--log") Log = true;
+				else if (args[i] == "--puerto") puerto = int.Parse(valor);
+				else if (args[i] == "--datos") Datos = Path.GetFullPath(valor);
+				else if (args[i] == "--usuario") Usuario = valor;
+				else if (args[i] == "--password") Password = valor;
+				else { Console.Error.WriteLine("Argumento desconocido: " + args[i]); Environment.Exit(2); }
+				if (args[i] != "--log") i++;
 			}
 			Directory.CreateDirectory(Datos);
 			BasesDatos.Abrir("master", true).Dispose();
 
-			var escuchas = new List<TcpListener>();
 			foreach (IPAddress ip in new[] { IPAddress.Loopback, IPAddress.IPv6Loopback }) {
+				var l = new TcpListener(ip, puerto);
 				try {
-					var l = new TcpListener(ip, puerto);
 					l.Start();
-					escuchas.Add(l);
 				} catch (SocketException e) {
 					// IPv6 puede no estar disponible; IPv4 es obligatorio
 					if (ip == IPAddress.Loopback) { Console.Error.WriteLine(e.Message); Environment.Exit(1); }
+					continue;
 				}
-			}
-			foreach (var l in escuchas)
 				Task.Run(async () => {
 					while (true) {
 						TcpClient c = await l.AcceptTcpClientAsync();
-						_ = Task.Run(() => new Sesion(c).Atender());
+						_ = Task.Factory.StartNew(() => new Sesion(c).Atender(), TaskCreationOptions.LongRunning);
 					}
 				});
+			}
 			Console.WriteLine("Escuchando en el puerto " + puerto);
 			Thread.Sleep(Timeout.Infinite);
 		}
@@ -67,15 +64,12 @@ namespace SqlServer {
 	static class BasesDatos {
 		static readonly object bloqueo = new object();
 
+		static IEnumerable<string> Nombres() => Directory.GetFiles(Programa.Datos, "*.db").Select(Path.GetFileNameWithoutExtension);
+
 		/// <summary>Ruta del fichero de la base (sin distinguir mayúsculas) o null si no existe</summary>
 		public static string Ruta(string nombre) {
-			return Directory.GetFiles(Programa.Datos, "*.db").FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), nombre, StringComparison.OrdinalIgnoreCase));
-		}
-
-		/// <summary>Nombres de las bases de usuario (todas menos master), ordenados</summary>
-		public static List<string> Usuario() {
-			return Directory.GetFiles(Programa.Datos, "*.db").Select(f => Path.GetFileNameWithoutExtension(f))
-				.Where(n => !n.Equals("master", StringComparison.OrdinalIgnoreCase)).OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToList();
+			string n = Nombres().FirstOrDefault(x => x.Equals(nombre, StringComparison.OrdinalIgnoreCase));
+			return n == null ? null : Path.Combine(Programa.Datos, n + ".db");
 		}
 
 		public static SqliteConnection Abrir(string nombre, bool crear = false) {
@@ -93,7 +87,7 @@ namespace SqlServer {
 
 		/// <summary>Rellena la tabla temporal sysdatabases: master es 1 y las de usuario empiezan en 5</summary>
 		public static void Listar(SqliteConnection con) {
-			var l = Usuario();
+			var l = Nombres().Where(n => !n.Equals("master", StringComparison.OrdinalIgnoreCase)).ToList();
 			string valores = "('master',1,1)";
 			for (int i = 0; i < l.Count; i++)
 				valores += ",(@n" + i + "," + (i + 5) + "," + (i + 5) + ")";

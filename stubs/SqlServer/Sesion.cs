@@ -12,7 +12,7 @@ using System.Threading;
 using Microsoft.Data.Sqlite;
 
 namespace SqlServer {
-	enum Tipo { Int, BigInt, SmallInt, TinyInt, Bit, Real, Float, Decimal, Fecha, Guid, Texto, Binario }
+	enum Tipo { Int, BigInt, SmallInt, TinyInt, Bit, Real, Float, Decimal, Fecha, Fecha2, Guid, Texto, Binario }
 
 	class Sesion {
 		static int contador;
@@ -302,13 +302,16 @@ namespace SqlServer {
 			}
 			var tipos = new Tipo[nc];
 			var escalas = new byte[nc];
+			for (int i = 0; i < nc; i++) {
+				tipos[i] = TipoColumna(declarados[i], filas.Select(f => f[i]).Where(v => v != null).ToList());
+				foreach (var f in filas)
+					if (f[i] != null && (f[i] = Convertir(f[i], tipos[i])) is decimal d)
+						escalas[i] = (byte)Math.Max(escalas[i], Math.Min(10, (int)d.Scale));
+			}
 			B(0x81);     // COLMETADATA
 			w.Write((ushort)nc);
 			for (int i = 0; i < nc; i++) {
-				Tipo t = tipos[i] = TipoColumna(declarados[i], filas.Select(f => f[i]).Where(v => v != null).ToList());
-				foreach (var f in filas)
-					if (f[i] != null && (f[i] = Convertir(f[i], t)) is decimal d)
-						escalas[i] = (byte)Math.Max(escalas[i], Math.Min(10, (int)d.Scale));
+				Tipo t = tipos[i];
 				w.Write(0);
 				w.Write((ushort)0x0009);
 				if (t <= Tipo.TinyInt) B(0x26, Largo(t));
@@ -316,6 +319,7 @@ namespace SqlServer {
 				else if (t == Tipo.Real || t == Tipo.Float) B(0x6D, (byte)(t == Tipo.Real ? 4 : 8));
 				else if (t == Tipo.Decimal) B(0x6A, 17, 38, escalas[i]);
 				else if (t == Tipo.Fecha) B(0x6F, 8);
+				else if (t == Tipo.Fecha2) B(0x2A, 3);
 				else if (t == Tipo.Guid) B(0x24, 16);
 				else if (t == Tipo.Texto) B(0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34);
 				else B(0xA5, 0xFF, 0xFF);
@@ -336,7 +340,7 @@ namespace SqlServer {
 			string d = (declarado ?? "").ToUpperInvariant();
 			Tipo? t = d.Contains("BIGINT") ? Tipo.BigInt : d.Contains("SMALLINT") ? Tipo.SmallInt : d.Contains("TINYINT") ? Tipo.TinyInt
 				: d == "BIT" ? Tipo.Bit : d == "REAL4" ? Tipo.Real : d.Contains("INT") ? Tipo.Int : d.Contains("UNIQUEIDENTIFIER") ? Tipo.Guid
-				: d.Contains("DATE") ? Tipo.Fecha : d.Contains("CHAR") || d.Contains("TEXT") || d.Contains("XML") || d == "SYSNAME" ? Tipo.Texto
+				: d == "DATETIME2" ? Tipo.Fecha2 : d.Contains("DATE") ? Tipo.Fecha : d.Contains("CHAR") || d.Contains("TEXT") || d.Contains("XML") || d == "SYSNAME" ? Tipo.Texto
 				: d.Contains("FLOAT") || d.Contains("REAL") || d.Contains("DOUBLE") ? Tipo.Float
 				: d.Contains("DEC") || d.Contains("NUMERIC") || d.Contains("MONEY") ? Tipo.Decimal
 				: d.Contains("BINARY") || d.Contains("IMAGE") || (d == "BLOB" && valores.All(v => v is byte[])) ? Tipo.Binario : null;
@@ -353,7 +357,7 @@ namespace SqlServer {
 			Tipo.Real => Convert.ToSingle(v, ci),
 			Tipo.Float => Convert.ToDouble(v, ci),
 			Tipo.Decimal => Convert.ToDecimal(v, ci),
-			Tipo.Fecha => Convert.ToDateTime(v, ci),
+			Tipo.Fecha or Tipo.Fecha2 => Convert.ToDateTime(v, ci),
 			Tipo.Guid => v is byte[] g ? new Guid(g) : Guid.Parse(Convert.ToString(v, ci)),
 			Tipo.Binario => v as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(v, ci)),
 			_ => v is byte[] b ? Encoding.UTF8.GetString(b) : Convert.ToString(v, ci)
@@ -379,6 +383,12 @@ namespace SqlServer {
 				case double d: B(8); w.Write(d); break;
 				case float r: B(4); w.Write(r); break;
 				case Guid g: B(16); B(g.ToByteArray()); break;
+				case DateTime f when t == Tipo.Fecha2:
+					// datetime2(3): milisegundos del día (4 bytes) y días desde 0001-01-01 (3 bytes)
+					B(7);
+					w.Write((uint)(f.TimeOfDay.Ticks / 10000));
+					B(BitConverter.GetBytes(f.Ticks / TimeSpan.TicksPerDay)[..3]);
+					break;
 				case DateTime f:
 					// días desde 1900-01-01 y trescientosavos de segundo
 					int dias = (f.Date - new DateTime(1900, 1, 1)).Days;

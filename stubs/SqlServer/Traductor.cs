@@ -50,11 +50,7 @@ namespace SqlServer {
 		public static string Pal(string t) => t.Length > 0 && (char.IsLetter(t[0]) || t[0] == '_' || t[0] == '@') ? t.ToUpperInvariant() : null;
 
 		/// <summary>Identificador sin corchetes ni comillas dobles</summary>
-		public static string Nombre(string t) {
-			if (t.Length > 1 && t[0] == '[') return t.Substring(1, t.Length - 2).Replace("]]", "]");
-			if (t.Length > 1 && t[0] == '"') return t.Substring(1, t.Length - 2).Replace("\"\"", "\"");
-			return t;
-		}
+		public static string Nombre(string t) => t.Length > 1 && t[0] is '[' or '"' ? t[1..^1].Replace(t[0] == '[' ? "]]" : "\"\"", t[0] == '[' ? "]" : "\"") : t;
 
 		static int Siguiente(List<string> t, int i) {
 			for (i++; i < t.Count; i++)
@@ -170,7 +166,8 @@ namespace SqlServer {
 					t.Insert(j, " LIMIT " + limite + " ");
 				}
 			}
-			if (t.Count > 2 && Pal(t[0]) == "CREATE" && Pal(t[Siguiente(t, 0)]) == "TABLE")
+			int inicio = Siguiente(t, -1), segunda;
+			if (inicio >= 0 && Pal(t[inicio]) == "CREATE" && (segunda = Siguiente(t, inicio)) >= 0 && Pal(t[segunda]) == "TABLE")
 				t = Tabla(t);
 			return string.Concat(t).Trim();
 		}
@@ -182,12 +179,9 @@ namespace SqlServer {
 
 		/// <summary>Afinidad de SQLite para un tipo de SQL Server (para CAST)</summary>
 		static string Afinidad(string tipo) {
-			tipo = tipo.ToUpperInvariant();
-			if (tipo.Contains("INT") || tipo.Trim() == "BIT") return "INTEGER";
-			if (tipo.Contains("FLOAT") || tipo.Contains("REAL")) return "REAL";
-			if (tipo.Contains("DEC") || tipo.Contains("NUMERIC") || tipo.Contains("MONEY")) return "NUMERIC";
-			if (tipo.Contains("BINARY") || tipo.Contains("IMAGE")) return "BLOB";
-			return "TEXT";
+			tipo = tipo.ToUpperInvariant().Trim();
+			return tipo.Contains("INT") || tipo == "BIT" ? "INTEGER" : tipo.Contains("FLOAT") || tipo.Contains("REAL") ? "REAL"
+				: tipo.Contains("DEC") || tipo.Contains("NUMERIC") || tipo.Contains("MONEY") ? "NUMERIC" : tipo.Contains("BINARY") || tipo.Contains("IMAGE") ? "BLOB" : "TEXT";
 		}
 
 		/// <summary>CREATE TABLE: INT IDENTITY(x,y) -> INTEGER ... AUTOINCREMENT, textos sin distinguir mayúsculas, fuera (MAX) y CLUSTERED</summary>
