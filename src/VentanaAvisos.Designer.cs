@@ -36,9 +36,8 @@ namespace InterfazBD {
 			this._EMensajes.Multiline = true;
 			this._EMensajes.Name = "_EMensajes";
 			this._EMensajes.ReadOnly = true;
-			this._EMensajes.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+			this._EMensajes.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this._EMensajes.TabIndex = 1;
-			this._EMensajes.WordWrap = false;
 			// 
 			// _PBotones
 			// 

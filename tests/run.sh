@@ -16,5 +16,10 @@ for i in $(seq 50); do grep -q Escuchando "$datos/servidor.log" && break; sleep 
 
 paquetes=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 cd tests/bin/Debug/net48
+rc=0
 SERVIDOR_BD="localhost,$puerto" MONO_IOMAP=all xvfb-run -a \
-  mono "$paquetes/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" InterfazBD.Tests.dll -noshadow
+  mono "$paquetes/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" InterfazBD.Tests.dll -noshadow \
+  | tee "$datos/pruebas.log" || rc=$?
+# Resumen en la forma "N passed, N failed"
+awk '/Total:/ { gsub(",", ""); print "pruebas: " $3 - $5 - $7 - $9 " passed, " $5 + $7 " failed, " $9 " skipped" }' "$datos/pruebas.log"
+exit $rc
