@@ -80,6 +80,7 @@ namespace InterfazBD.Tests
                 dc.PAC_Imagens.InsertOnSubmit(new PAC_Imagen { Formato = "png", Imagen = png.ToArray() });
                 dc.SubmitChanges();
                 dc.CLI_Cliente_Contactos.InsertOnSubmit(new CLI_Cliente_Contacto { IDCliente = 3, IDPersona = persona.ID });
+                dc.TRA_Trabajadors.InsertOnSubmit(new TRA_Trabajador { IDPersona = persona.ID, IDGrupoTrabajador = -10 });
                 dc.SubmitChanges();
             }
 
@@ -101,6 +102,7 @@ namespace InterfazBD.Tests
                 Assert.True(grupos[-3].EsSupervisorLocal);
                 Assert.False(grupos[-5].EsSupervisorLocal);
                 Assert.Equal("Supervisors", grupos[-3].Nombre);
+                Assert.Equal(-2, dc.TRA_Trabajadors.Single().IDTipoTrabajador);
 
                 var motivo = dc.SBA_TipoMotivoAccions.Single();
                 Assert.True(motivo.Activo && motivo.RealizarEnHabitacion);

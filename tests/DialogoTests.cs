@@ -93,7 +93,7 @@ namespace InterfazBD.Tests
                 using (var avisos = Avisos())
                 {
                     Assert.Contains(Resources._FGestionBD_ActualizacionBDOK, avisos.ListaMensajes[-1]);
-                    Assert.True(avisos.ListaMensajes.ContainsKey(GestionBD.GetVersionDesdeString("1.1.11.2")));
+                    Assert.Contains("1.1.11.2", C<TextBox>(avisos, "_EMensajes").Text);
                 }
             }
         }
