@@ -12,6 +12,7 @@ using BD;
 using T = BD.BDDataContext;
 using System.Drawing;
 using System.Transactions;
+using System.Text.RegularExpressions;
 
 namespace InterfazBD
 {
@@ -371,6 +372,10 @@ namespace InterfazBD
                                 Image imagen = Utilidades.GenerarBitmapDeImagen(Utilidades.LeerImagen(iObj), new Size(32, 32));
                                 imagen.Save(ms, global::System.Drawing.Imaging.ImageFormat.Png);
                                 iObj.Icono32 = new System.Data.Linq.Binary(ms.GetBuffer());
+                                // The thumbnail is released unless it is the cached source itself,
+                                // which the size step below reads again.
+                                if (imagen != iObj._ObjetoImagenCache)
+                                    imagen.Dispose();
                             }
                             catch { }
 
@@ -544,9 +549,9 @@ namespace InterfazBD
         public static void EjecutarScript(System.Data.Linq.DataContext bd, String script)
         {
             // Line endings are made uniform first, so CRLF scripts split the same way. The
-            // separator is the text "GO" directly at a line start or line end and is matched
-            // case-sensitively. Empty pieces are dropped.
-            String[] comandos = script.Replace("\r\n", "\n").Split(new String[] { "GO\n", "\nGO" }, StringSplitOptions.RemoveEmptyEntries);
+            // separator is a line holding only the text "GO" (spaces or tabs around it allowed),
+            // matched case-sensitively. Blank pieces are dropped.
+            String[] comandos = Regex.Split(script.Replace("\r\n", "\n"), @"^[ \t]*GO[ \t]*$", RegexOptions.Multiline).Where(x => x.Trim() != "").ToArray();
 
             int numeroComandos = 0;
             try

@@ -97,6 +97,8 @@ namespace InterfazBD
 
                 // El reescalado debe ser sin deformar la imagen
                 Size sinDeformar = CuadrarSinDeformar(imagen.Size, tam);
+                // A side that rounds to zero keeps one pixel, so a very elongated image still fits.
+                sinDeformar = new Size(Math.Max(1, sinDeformar.Width), Math.Max(1, sinDeformar.Height));
 
                 var bmp = new Bitmap(sinDeformar.Width * escala, sinDeformar.Height * escala);
                 var gfxBmp = Graphics.FromImage(bmp);

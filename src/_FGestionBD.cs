@@ -213,10 +213,12 @@ namespace InterfazBD {
 			ActivarControlesBD(false);
 
 			// The single-item list keeps the requested name visible while the controls stay
-			// disabled.
+			// disabled; its selection is not handled, so it neither queries nor enables anything.
 			if(!string.IsNullOrEmpty(BD)) {
+				_CBSeleccionarBD.SelectedIndexChanged -= _CBSeleccionarBD_SelectedIndexChanged;
 				_CBSeleccionarBD.DataSource = new List<string> { BD };
 				_CBSeleccionarBD.SelectedItem = BD;
+				_CBSeleccionarBD.SelectedIndexChanged += _CBSeleccionarBD_SelectedIndexChanged;
 			}
 		}
 		/// <summary>

@@ -140,6 +140,18 @@ namespace InterfazBD.Tests
         }
 
         [Fact]
+        public void MigrarDisparosAActividades_UnFalloNoSeDaPorBueno()
+        {
+            string bd = S.CrearBD("Disparos");
+            using (var dc = S.Contexto(bd))
+            {
+                // Un aviso de terminal sin origen
+                dc.ExecuteCommand("INSERT INTO SBA_Aviso (ID, IDTipoOrigen, IDOrigen) VALUES ({0}, {1}, NULL)", 1, (int)TipoTelefono.TERMINAL);
+                Assert.Throws<InvalidOperationException>(() => new Clases.Acciones_ActualizacionBD.ComprobarActualizacionV1_1_11_2().MigrarDisparosAActividades(dc));
+            }
+        }
+
+        [Fact]
         public void TraducirBD_CambiaTextosEIdiomaJuntos()
         {
             string bd = S.CrearBD("Traducir");
@@ -178,6 +190,9 @@ namespace InterfazBD.Tests
             {
                 GestionBD.EjecutarScript(dc, "CREATE TABLE [dbo].[Prueba] ([ID] INT NOT NULL PRIMARY KEY)\r\nGO\r\nINSERT INTO [dbo].[Prueba] ([ID]) VALUES (1)\r\nGO\r\nINSERT INTO [dbo].[Prueba] ([ID]) VALUES (2)");
                 Assert.Equal(2, dc.ExecuteQuery<int>("SELECT COUNT(*) FROM Prueba").Single());
+                // Una línea que acaba en una palabra terminada en GO no separa
+                GestionBD.EjecutarScript(dc, "INSERT INTO [dbo].[Prueba] ([ID]) SELECT 3 AS CODIGO\nWHERE 1 = 1\nGO");
+                Assert.Equal(3, dc.ExecuteQuery<int>("SELECT COUNT(*) FROM Prueba").Single());
                 Assert.ThrowsAny<Exception>(() => GestionBD.EjecutarScript(dc, "INSERT INTO [dbo].[NoExiste] ([ID]) VALUES (1)"));
             }
         }

@@ -41,6 +41,14 @@ namespace InterfazBD.Tests
                 Assert.False(C<Button>(f, "_BActualizarBD").Enabled);
                 Assert.True(C<ComboBox>(f, "_CBIdioma").Enabled);
             }
+            // Con un servidor al que no se llega la BD guardada se ve, sin versión y sin activar nada
+            using (var f = Abrir(GestionBD.CrearCadenaConexion("localhost,1", bd, S.Usuario, S.Password) + ";Connect Timeout=2"))
+            {
+                Assert.Equal(bd, C<ComboBox>(f, "_CBSeleccionarBD").SelectedItem);
+                Assert.Equal("", C<TextBox>(f, "_EVersionBD").Text);
+                Assert.False(C<ComboBox>(f, "_CBSeleccionarBD").Enabled);
+                Assert.False(C<Button>(f, "_BAceptar").Enabled);
+            }
         }
 
         [Fact]

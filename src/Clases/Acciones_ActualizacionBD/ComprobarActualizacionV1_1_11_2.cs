@@ -144,7 +144,7 @@ namespace InterfazBD.Clases.Acciones_ActualizacionBD
             }
             catch (Exception)
             {
-                
+                throw;
             }
         }
 
