@@ -21,13 +21,14 @@ namespace SqlServer {
 			int puerto = 1433;
 			for (int i = 0; i < args.Length; i++) {
 				string valor = i + 1 < args.Length ? args[i + 1] : null;
-				if (args[i] == "--log") Log = true;
-				else if (args[i] == "--puerto") puerto = int.Parse(valor);
-				else if (args[i] == "--datos") Datos = Path.GetFullPath(valor);
-				else if (args[i] == "--usuario") Usuario = valor;
-				else if (args[i] == "--password") Password = valor;
-				else { Console.Error.WriteLine("Argumento desconocido: " + args[i]); Environment.Exit(2); }
-				if (args[i] != "--log") i++;
+				switch (args[i]) {
+					case "--puerto": puerto = int.Parse(valor); i++; break;
+					case "--datos": Datos = Path.GetFullPath(valor); i++; break;
+					case "--usuario": Usuario = valor; i++; break;
+					case "--password": Password = valor; i++; break;
+					case "--log": Log = true; break;
+					default: Console.Error.WriteLine("Argumento desconocido: " + args[i]); Environment.Exit(2); break;
+				}
 			}
 			Directory.CreateDirectory(Datos);
 			BasesDatos.Abrir("master", true).Dispose();

@@ -50,7 +50,11 @@ namespace SqlServer {
 		public static string Pal(string t) => t.Length > 0 && (char.IsLetter(t[0]) || t[0] == '_' || t[0] == '@') ? t.ToUpperInvariant() : null;
 
 		/// <summary>Identificador sin corchetes ni comillas dobles</summary>
-		public static string Nombre(string t) => t.Length > 1 && t[0] is '[' or '"' ? t[1..^1].Replace(t[0] == '[' ? "]]" : "\"\"", t[0] == '[' ? "]" : "\"") : t;
+		public static string Nombre(string t) {
+			if (t.Length > 1 && t[0] == '[') return t.Substring(1, t.Length - 2).Replace("]]", "]");
+			if (t.Length > 1 && t[0] == '"') return t.Substring(1, t.Length - 2).Replace("\"\"", "\"");
+			return t;
+		}
 
 		static int Siguiente(List<string> t, int i) {
 			for (i++; i < t.Count; i++)
