@@ -551,7 +551,7 @@ namespace InterfazBD
             // Line endings are made uniform first, so CRLF scripts split the same way. The
             // separator is a line holding only the text "GO" (spaces or tabs around it allowed),
             // matched case-sensitively. Blank pieces are dropped.
-            String[] comandos = Regex.Split(script.Replace("\r\n", "\n"), @"^[ \t]*GO[ \t]*$", RegexOptions.Multiline).Where(x => x.Trim() != "").ToArray();
+            String[] comandos = Regex.Split(script.Replace("\r\n", "\n"), @"^[ \t]*GO[ \t]*$", RegexOptions.Multiline).Where(x => !String.IsNullOrWhiteSpace(x)).ToArray();
 
             int numeroComandos = 0;
             try
