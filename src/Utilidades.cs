@@ -13,14 +13,11 @@ namespace InterfazBD
     {
         internal static Size CuadrarSinDeformar(SizeF original, SizeF nuevoTamaño)
         {
-            SizeF siordig = nuevoTamaño;
-            SizeF sactil = original;
-
             // Picks the ratio of the tighter side so the result fits inside the target. Example:
             // 200x100 into 50x50 gives 0.25 and 0.5, so r is 0.25 and the result is 50x25. A zero
             // original width or height makes the division infinite or NaN.
-            float r1 = siordig.Width / sactil.Width;
-            float r2 = siordig.Height / sactil.Height;
+            float r1 = nuevoTamaño.Width / original.Width;
+            float r2 = nuevoTamaño.Height / original.Height;
 
             float r = Math.Min(r1, r2);
 
@@ -127,8 +124,8 @@ namespace InterfazBD
 
                 // The output always has the exact requested size; any leftover area around the
                 // centred, undistorted image stays transparent.
-                var bmp2 = new Bitmap((int)tam.Width, (int)tam.Height);
-                var gfx2 = Graphics.FromImage((Image)bmp2);
+                var bmp2 = new Bitmap(tam.Width, tam.Height);
+                var gfx2 = Graphics.FromImage(bmp2);
                 gfx2.SmoothingMode = SmoothingMode.AntiAlias;
                 gfx2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
                 gfx2.CompositingQuality = CompositingQuality.HighQuality;
