@@ -9,7 +9,6 @@ using System.Configuration;
 using InterfazBD.Properties;
 using System.Linq.Expressions;
 using BD;
-using T = BD.BDDataContext;
 using System.Drawing;
 using System.Transactions;
 using System.Text.RegularExpressions;
@@ -128,14 +127,14 @@ namespace InterfazBD
             {
                 switch (idioma)
                 {
-                    case EnumIdioma.es: return global::InterfazBD.Properties.Resources.GestionBD_Castellano;
-                    case EnumIdioma.en: return global::InterfazBD.Properties.Resources.GestionBD_Ingles;
-                    case EnumIdioma.pt_pt: return global::InterfazBD.Properties.Resources.GestionBD_Portugues;
-                    case EnumIdioma.fr: return global::InterfazBD.Properties.Resources.GestionBD_Frances;
+                    case EnumIdioma.es: return Resources.GestionBD_Castellano;
+                    case EnumIdioma.en: return Resources.GestionBD_Ingles;
+                    case EnumIdioma.pt_pt: return Resources.GestionBD_Portugues;
+                    case EnumIdioma.fr: return Resources.GestionBD_Frances;
                     case EnumIdioma.x_es_ho: return _Cad_Castellano_Hospitales;
                     case EnumIdioma.x_es_re: return _Cad_Castellano_Residencias;
-                    case EnumIdioma.ca: return global::InterfazBD.Properties.Resources.GestionBD_Catalan;
-                    default: return global::InterfazBD.Properties.Resources.GestionBD_Castellano;
+                    case EnumIdioma.ca: return Resources.GestionBD_Catalan;
+                    default: return Resources.GestionBD_Castellano;
                 }
             }
 
@@ -153,7 +152,7 @@ namespace InterfazBD
                 if (cadena == Resources.GestionBD_Catalan) return EnumIdioma.ca;
                 if (cadena == _Cad_Castellano_Hospitales) return EnumIdioma.x_es_ho;
                 if (cadena == _Cad_Castellano_Residencias) return EnumIdioma.x_es_re;
-                else return GestionBD.Idioma.EnumIdioma.es;
+                else return EnumIdioma.es;
             }
         }
 
@@ -370,7 +369,7 @@ namespace InterfazBD
                                 // Icono32 is filled only where it is null, so running this again
                                 // only processes new images.
                                 Image imagen = Utilidades.GenerarBitmapDeImagen(Utilidades.LeerImagen(iObj), new Size(32, 32));
-                                imagen.Save(ms, global::System.Drawing.Imaging.ImageFormat.Png);
+                                imagen.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                                 iObj.Icono32 = new System.Data.Linq.Binary(ms.GetBuffer());
                                 // The thumbnail is released unless it is the cached source itself,
                                 // which the size step below reads again.
@@ -553,7 +552,6 @@ namespace InterfazBD
             // matched case-sensitively. Blank pieces are dropped.
             String[] comandos = Regex.Split(script.Replace("\r\n", "\n"), @"^[ \t]*GO[ \t]*$", RegexOptions.Multiline).Where(x => !String.IsNullOrWhiteSpace(x)).ToArray();
 
-            int numeroComandos = 0;
             try
             {
                 // Commands run in order. A failure stops the rest and is rethrown with its stack,
@@ -561,7 +559,6 @@ namespace InterfazBD
                 foreach (String comando in comandos)
                 {
                     bd.ExecuteCommand(comando);
-                    numeroComandos++;
                 }
             }
             catch (Exception)
@@ -604,7 +601,7 @@ namespace InterfazBD
                     // Is -1 when no scripts are bundled, which is below any valid version and so
                     // gives false.
                     int versionLeida = LeerMaximaVersionDisponible();
-                    return (versionLeida < versionActual) ? false : true;
+                    return versionLeida >= versionActual;
                 }
             }
             catch (Exception e)
@@ -690,11 +687,11 @@ namespace InterfazBD
         /// <param name="password">Cadena de password</param>
         /// <param name="idioma">Idioma a aplicar; si no se indica se usa el de la base de datos</param>
         /// <param name="MostrarMensajes">Indica si se muestran los mensajes del resultado</param>
-        public static void TraducirBD(System.String servidor, System.String bd, System.String usuario, System.String password, Idioma.EnumIdioma? idioma, bool MostrarMensajes)
+        public static void TraducirBD(String servidor, String bd, String usuario, String password, Idioma.EnumIdioma? idioma, bool MostrarMensajes)
         {
             // If the parameters are invalid the connection string is null, the message is shown by
             // CrearCadenaConexion, and the first query fails.
-            BDDataContext DataContext = new BDDataContext(CrearCadenaConexion(servidor, bd, usuario, password));
+            BDDataContext bdLinq = new BDDataContext(CrearCadenaConexion(servidor, bd, usuario, password));
 
             Idioma.EnumIdioma enumIdioma;
 
@@ -704,7 +701,7 @@ namespace InterfazBD
             {
                 try
                 {
-                    var ver = DataContext.PGT_VersionBDs.FirstOrDefault();
+                    var ver = bdLinq.PGT_VersionBDs.FirstOrDefault();
 
                     enumIdioma = (Idioma.EnumIdioma)ver.Idioma.Value;
                 }
@@ -732,18 +729,18 @@ namespace InterfazBD
                 // The texts and the stored language change together or not at all.
                 using (System.Transactions.TransactionScope scope = new TransactionScope())
                 {
-                    EjecutarScript(DataContext, traduccion);
+                    EjecutarScript(bdLinq, traduccion);
                     // The numeric enum value is stored, which CadenaToEnumIdioma-independent
                     // readers cast back.
-                    DataContext.ExecuteCommand(String.Format("UPDATE PGT_VersionBD SET Idioma = {0}", (int)enumIdioma));
+                    bdLinq.ExecuteCommand(String.Format("UPDATE PGT_VersionBD SET Idioma = {0}", (int)enumIdioma));
 
                     scope.Complete();
                 }
 
                 if (MostrarMensajes)
                 {
-                    MessageBox.Show(global::InterfazBD.Properties.Resources.GestionBD_LaInformacionDeLaBaseDeDatosSeHaTraducidoCorre_Etc,
-                    global::InterfazBD.Properties.Resources.GestionBD_TraduccionDeBaseDeDatos,
+                    MessageBox.Show(Resources.GestionBD_LaInformacionDeLaBaseDeDatosSeHaTraducidoCorre_Etc,
+                    Resources.GestionBD_TraduccionDeBaseDeDatos,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
@@ -754,8 +751,8 @@ namespace InterfazBD
                 // failure.
                 if (MostrarMensajes)
                 {
-                    MessageBox.Show(global::InterfazBD.Properties.Resources.GestionBD_SeHanProducidoErroresAlTraducirLaBaseDeDatos,
-                    global::InterfazBD.Properties.Resources.GestionBD_TraduccionDeBaseDeDatos,
+                    MessageBox.Show(Resources.GestionBD_SeHanProducidoErroresAlTraducirLaBaseDeDatos,
+                    Resources.GestionBD_TraduccionDeBaseDeDatos,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
@@ -832,7 +829,7 @@ namespace InterfazBD
                 // The name is sent as a query parameter, and null is searched as an empty string.
                 // Only user tables (xtype 'U') count.
                 tablasBD.AddRange(bd.ExecuteQuery<string>("SELECT name FROM sysobjects WHERE xtype = 'U' AND Name = {0}", tabla ?? String.Empty));
-                return tablasBD.Count == 0 ? false : true;
+                return tablasBD.Count > 0;
             }
             catch (Exception)
             {
@@ -841,7 +838,7 @@ namespace InterfazBD
         }
 
         /// <summary>
-        /// Obtiene la versión de la base de datubicada en la cadena de conexión
+        /// Obtiene la versión de la base de datos ubicada en la cadena de conexión
         /// </summary>
         /// <param name="cadenaConexion">cadena de conexión</param>
         /// <returns>-1 si hubo un error, el número de versión + 1 si la base está completamente actualizada o en blanco, o número de versión de la base de datos</returns>
