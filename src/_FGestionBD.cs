@@ -39,7 +39,7 @@ namespace InterfazBD {
 			// Fields are prefilled only when the caller supplied a connection string. Otherwise
 			// the constructor leaves the database controls disabled until Connect succeeds.
 			if(_CadenaCodificacion != null) {
-				System.Data.SqlClient.SqlConnectionStringBuilder cadenaconexion = new System.Data.SqlClient.SqlConnectionStringBuilder(_CadenaCodificacion);
+				SqlConnectionStringBuilder cadenaconexion = new SqlConnectionStringBuilder(_CadenaCodificacion);
 
 				try {
 					Cursor.Current = Cursors.WaitCursor;
@@ -240,7 +240,7 @@ namespace InterfazBD {
 				if(listabd != null) {
 					// The catalog from the original string is reused so that, after reconnecting,
 					// the configured database is selected again if it exists.
-					var cadenaconexion = new System.Data.SqlClient.SqlConnectionStringBuilder(_CadenaCodificacion);
+					var cadenaconexion = new SqlConnectionStringBuilder(_CadenaCodificacion);
 					CargarListaBD(_CBServidor.Text, _EUsuario.Text, _EPassword.Text);
 					SeleccionarBD(cadenaconexion.InitialCatalog, true);
 				} else
@@ -267,15 +267,15 @@ namespace InterfazBD {
 		private void _BActualizarBD_Click(object sender, EventArgs e) {
 			// The out argument replaces this dictionary, so the initial -1 entry only matters if
 			// ActualizarBD throws before assigning it.
-			Dictionary<int, List<string>> WARNINGSError = new Dictionary<int, List<string>> { { -1, new List<string>() } };
+			Dictionary<int, List<string>> mensajes = new Dictionary<int, List<string>> { { -1, new List<string>() } };
 			try {
 
-				var result = GestionBD.ActualizarBD(_CBServidor.Text, _CBSeleccionarBD.Text, _EUsuario.Text, _EPassword.Text, out WARNINGSError);
+				var result = GestionBD.ActualizarBD(_CBServidor.Text, _CBSeleccionarBD.Text, _EUsuario.Text, _EPassword.Text, out mensajes);
 				if(result)
 					ActualizarInfoVersion(_CBSeleccionarBD.SelectedItem != null ? _CBSeleccionarBD.SelectedItem.ToString() : "");
 
-				if(WARNINGSError.Values.Count > 0) {
-					new VentanaAvisos() { ListaMensajes = WARNINGSError }.Show();
+				if(mensajes.Values.Count > 0) {
+					new VentanaAvisos() { ListaMensajes = mensajes }.Show();
 				}
 			}
 			catch(Exception ex) {
@@ -286,24 +286,24 @@ namespace InterfazBD {
 
 		private void _BNuevaBD_Click(object sender, EventArgs e) {
 			Cursor.Current = Cursors.WaitCursor;
-			Dictionary<int, List<string>> WARNINGSError = new Dictionary<int, List<string>>();
+			Dictionary<int, List<string>> mensajes = new Dictionary<int, List<string>>();
 
-			var result = GestionBD.CrearBD(_CBServidor.Text, _ENuevaBD.Text, _EUsuario.Text, _EPassword.Text, out WARNINGSError);
+			var result = GestionBD.CrearBD(_CBServidor.Text, _ENuevaBD.Text, _EUsuario.Text, _EPassword.Text, out mensajes);
 			if(result) {
 				// This relies on CrearBD returning a dictionary that already holds key -1, which
 				// carries the general messages.
-				WARNINGSError[-1].Add(Properties.Resources.CreacionBDOk);
+				mensajes[-1].Add(Properties.Resources.CreacionBDOk);
 
 				CargarListaBD(_CBServidor.Text, _EUsuario.Text, _EPassword.Text);
 				SeleccionarBD(_ENuevaBD.Text, true);
 			} else {
-				WARNINGSError[-1].Add(Properties.Resources.CreacionBDError);
+				mensajes[-1].Add(Properties.Resources.CreacionBDError);
 			}
 
 			Cursor.Current = Cursors.Default;
 
-			if(WARNINGSError.Values.Count > 0) {
-				var dlg = new VentanaAvisos() { ListaMensajes = WARNINGSError };
+			if(mensajes.Values.Count > 0) {
+				var dlg = new VentanaAvisos() { ListaMensajes = mensajes };
 				dlg.Show();
 			}
 		}
@@ -311,7 +311,7 @@ namespace InterfazBD {
 		private void _FGestionBD_FormClosing(object sender, FormClosingEventArgs e) {
 			
 			// Cancel always closes without validation and leaves the connection string unchanged.
-			if(this.DialogResult == System.Windows.Forms.DialogResult.Cancel) {
+			if(this.DialogResult == DialogResult.Cancel) {
 				e.Cancel = false;
 				return;
 			}
@@ -343,7 +343,7 @@ namespace InterfazBD {
 				var resUsuario = MessageBox.Show(Properties.Resources._FGestionBD_ErrorEstructuraBDIncorrecta,
 								Properties.Resources.CreacionBD, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				//Si es 'No'
-				if(resUsuario == System.Windows.Forms.DialogResult.No) {
+				if(resUsuario == DialogResult.No) {
 					e.Cancel = true;
 					return;
 				}
@@ -354,7 +354,7 @@ namespace InterfazBD {
 				var resUsuario = MessageBox.Show(Properties.Resources._FGestionBD_PreguntaBDNoActualizada,
 								Properties.Resources.CreacionBD, MessageBoxButtons.YesNo);
 				//Si es 'No'
-				if(resUsuario == System.Windows.Forms.DialogResult.No) {
+				if(resUsuario == DialogResult.No) {
 					e.Cancel = true;
 					return;
 				}
@@ -364,7 +364,7 @@ namespace InterfazBD {
 			_CadenaCodificacion = GestionBD.CrearCadenaConexion(_CBServidor.Text, _RBSeleccionarBD.Checked ? _CBSeleccionarBD.Text : _ENuevaBD.Text, _EUsuario.Text, _EPassword.Text);
 
 			//Aceptar
-			this.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.DialogResult = DialogResult.OK;
 			e.Cancel = false;
 		}
 
@@ -372,7 +372,7 @@ namespace InterfazBD {
 
 			var dlgres = MessageBox.Show(Properties.Resources._FGestionBD_EstaSeguroDeQueDeseaTraducirLosCamposDeLaBaseD_Etc, 
 				Properties.Resources.GestionBD_TraduccionDeBaseDeDatos, MessageBoxButtons.YesNo);
-			if(dlgres == System.Windows.Forms.DialogResult.Yes)
+			if(dlgres == DialogResult.Yes)
 				GestionBD.TraducirBD(_CBServidor.Text, _CBSeleccionarBD.Text, _EUsuario.Text, _EPassword.Text, GestionBD.Idioma.CadenaToEnumIdioma(_CBIdioma.Text), true);
 		}
 
@@ -387,10 +387,10 @@ namespace InterfazBD {
 						listaServidores.Add(_CBServidor.Text);
 
 					DataTable dataTableServidores = SqlDataSourceEnumerator.Instance.GetDataSources();
-					foreach(DataRow e1 in dataTableServidores.Rows) {
-						var sqlserver = e1[0].ToString();
-						if(!string.IsNullOrEmpty(e1[1].ToString()))
-							sqlserver = sqlserver + "\\" + e1[1].ToString();
+					foreach(DataRow fila in dataTableServidores.Rows) {
+						var sqlserver = fila[0].ToString();
+						if(!string.IsNullOrEmpty(fila[1].ToString()))
+							sqlserver = sqlserver + "\\" + fila[1].ToString();
 						// This skips the server already added first, so it is not listed twice.
 						if(sqlserver != _CBServidor.Text)
 							listaServidores.Add(sqlserver);
@@ -404,7 +404,7 @@ namespace InterfazBD {
 					// is then non-empty, discovery is not retried.
 					listaServidores.Clear();
 					Cursor.Current = Cursors.Default;
-					var cadenaconexion = new System.Data.SqlClient.SqlConnectionStringBuilder(_CadenaCodificacion);
+					var cadenaconexion = new SqlConnectionStringBuilder(_CadenaCodificacion);
 					listaServidores.Add(cadenaconexion.DataSource);
 					_CBServidor.DataSource = listaServidores;
 				}
