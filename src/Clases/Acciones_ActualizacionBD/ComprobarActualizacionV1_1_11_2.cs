@@ -86,33 +86,30 @@ namespace InterfazBD.Clases.Acciones_ActualizacionBD
         /// </summary>
         public void MigrarDisparosAActividades(BDDataContext DC)
         {
-            int cont = 0;
             try
             {
-                DateTime inicio = DateTime.Now;
                 var listaIDPersonaTrabajador = DC.TRA_Trabajadors.Select(x => x.IDPersona).ToList();
                 // Caches the terminal per alarm origin so GetIDTerminal runs once per origin.
                 // Origins with no terminal are not cached, so they are looked up again each time.
-                Dictionary<int, int> dIDTerminalIDZona = new Dictionary<int, int>();
+                Dictionary<int, int> dIDOrigenIDTerminal = new Dictionary<int, int>();
                 foreach (var v in DC.SBA_Avisos.Select(x => new { Aviso = x, Disparos = x.SBA_DisparoAvisos.ToList() }))
                 {
-                    cont++;
                     int? idTerminal = null;
                     // Only terminal-origin alarms can get a terminal. All other alarms produce
                     // activities with no presence.
                     if (v.Aviso.IDTipoOrigen == (int)TipoTelefono.TERMINAL)
                     {
-                        if (!dIDTerminalIDZona.ContainsKey(v.Aviso.IDOrigen.Value))
+                        if (!dIDOrigenIDTerminal.ContainsKey(v.Aviso.IDOrigen.Value))
                         {
                             idTerminal = v.Aviso.GetIDTerminal(DC);
                             if (idTerminal.HasValue)
                             {
-                                dIDTerminalIDZona[v.Aviso.IDOrigen.Value] = idTerminal.Value;
+                                dIDOrigenIDTerminal[v.Aviso.IDOrigen.Value] = idTerminal.Value;
                             }
                         }
                         else
                         {
-                            idTerminal = dIDTerminalIDZona[v.Aviso.IDOrigen.Value];
+                            idTerminal = dIDOrigenIDTerminal[v.Aviso.IDOrigen.Value];
                         }
                     }
 
@@ -140,7 +137,6 @@ namespace InterfazBD.Clases.Acciones_ActualizacionBD
                 // All activities are inserted in one submit, so a failure leaves none of them
                 // saved.
                 DC.SubmitChanges();
-                double tiempo = (DateTime.Now - inicio).TotalSeconds;
             }
             catch (Exception)
             {
